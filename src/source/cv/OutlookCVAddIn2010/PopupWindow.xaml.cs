@@ -21,6 +21,11 @@ namespace OutlookCVAddIn2010
             timer.Start();
         }
 
+        private Storyboard FormFadeOut
+        {
+            get { return (Storyboard)this.Resources["FormFadeOut"]; }
+        }
+
         private void TimerTick(object sender, EventArgs e)
         {
             timer.Stop();

@@ -1,7 +1,19 @@
 namespace OutlookCVAddIn2010
 {
-    partial class ThisAddIn
+    partial class ThisAddIn : Microsoft.Office.Tools.Outlook.OutlookAddInBase
     {
+        /// <summary>
+        /// The VSTO runtime creates the add-in with the Outlook it is loaded into.
+        /// </summary>
+        public ThisAddIn(Microsoft.Office.Interop.Outlook.Application application)
+        {
+            this.Application = application;
+            Globals.ThisAddIn = this;
+            this.InternalStartup();
+        }
+
+        public Microsoft.Office.Interop.Outlook.Application Application { get; private set; }
+
         #region VSTO generated code
 
         /// <summary>
@@ -16,5 +28,10 @@ namespace OutlookCVAddIn2010
 
         }
         #endregion
+    }
+
+    public static class Globals
+    {
+        public static ThisAddIn ThisAddIn { get; internal set; }
     }
 }
