@@ -17,6 +17,7 @@ namespace OutlookCVAddIn2010.Example
         public static int Main(string[] args)
         {
             var application = new Application();
+            var inbox = application.ActiveExplorer().Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items;
             var buttons = args.AsEnumerable();
             if (args.Length > 0 && args[0] == "--mail")
             {
@@ -26,7 +27,7 @@ namespace OutlookCVAddIn2010.Example
                     return 2;
                 }
                 var mail = new MailItem { SenderEmailAddress = args[1], SenderName = args[2], Subject = args[3] };
-                application.ActiveExplorer().Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Add(mail);
+                inbox.Add(mail);
                 application.ActiveExplorer().Selection = new Selection(mail);
                 buttons = args.Skip(4);
             }
@@ -48,7 +49,7 @@ namespace OutlookCVAddIn2010.Example
                 Call(ribbon, button.Attribute("onAction").Value, new RibbonControl());
             }
 
-            Console.WriteLine("Inbox: " + application.ActiveExplorer().Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Items.Count + " message(s)");
+            Console.WriteLine("Inbox: " + inbox.Count + " message(s)");
             addIn.Unload();
             return 0;
         }
