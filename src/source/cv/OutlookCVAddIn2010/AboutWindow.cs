@@ -15,16 +15,4 @@ namespace OutlookCVAddIn2010
             this.Content = status;
         }
     }
-
-    public class AboutViewModel
-    {
-
-        public string IsolatedOk 
-        {
-            get 
-            {
-                return IsolatedStorageSettings.Initialised ? "Ok" : IsolatedStorageSettings.Error;
-            }
-        }
-    }
 }
