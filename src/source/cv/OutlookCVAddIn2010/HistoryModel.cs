@@ -94,11 +94,11 @@ namespace OutlookCVAddIn2010
                 var elements = storage[key].Split(comma)
                     .Where(x => DateTime.Parse(x.Substring(0, 19)) > cutoff);
 
-                var ok = string.Join(",", elements);
+                var remaining = string.Join(",", elements);
 
-                if (ok.Length > 0)
+                if (remaining.Length > 0)
                 {
-                    storage[key] = ok;
+                    storage[key] = remaining;
                 }
                 else
                 {
@@ -174,8 +174,8 @@ namespace OutlookCVAddIn2010
         
         private void GetRecentSentItems(DateTime lastUse)
         {
-            var inbox = application.ActiveExplorer().Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail);
-            Items items = inbox.Items;
+            var sentMail = application.ActiveExplorer().Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail);
+            Items items = sentMail.Items;
            
             var senders = GetCandidates(items, lastUse);
 
@@ -184,14 +184,14 @@ namespace OutlookCVAddIn2010
                 var key = sender.Address;
                 if (storage.ContainsKey(key))
                 {
-                    var arr = storage[key];
-                    var timestamp = arr.Substring(0, 19);
-                    var reply = arr.Substring(19, 1);
+                    var entries = storage[key];
+                    var timestamp = entries.Substring(0, 19);
+                    var reply = entries.Substring(19, 1);
 
                     var message = DateTime.Parse(timestamp);
                     if(sender.Sent.Subtract(message).TotalMinutes < 10 && reply == "N")
                     {
-                        storage[key] = timestamp + "Y" + arr.Substring(20);
+                        storage[key] = timestamp + "Y" + entries.Substring(20);
                     }
 
                 }
@@ -204,14 +204,14 @@ namespace OutlookCVAddIn2010
 
             var weekAgo = DateTime.Now.Subtract(new TimeSpan(7, 0, 0, 0)); // 7 * 24 * 60 * 60  ====  7 days
             var cutoff = lastUse < weekAgo ? lastUse : weekAgo;  
-            var chars = "'".ToCharArray();
+            var quotes = "'".ToCharArray();
             // here we want to search through the messages and record the sender and receipt times.
             foreach (var o in items)
             {
                 var mailItem = o as MailItem;
                 if (mailItem != null && mailItem.SentOn > cutoff && (mailItem.Subject.StartsWith("RE:") || mailItem.Subject.StartsWith("FW:")))
                 {
-                    var to = mailItem.To.Trim(chars);
+                    var to = mailItem.To.Trim(quotes);
                     if (!to.Contains("@"))
                     {
                         to = FirstRecipientAddress(mailItem);
