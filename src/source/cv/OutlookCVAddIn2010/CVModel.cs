@@ -9,9 +9,7 @@ namespace OutlookCVAddIn2010
 
         public CVModel()
         {
-            RegistryKey rk = Registry.CurrentUser;
-            
-            this.model = rk.CreateSubKey("Software\\Microsoft\\Office\\Outlook\\AddIns\\OutlookCVAddIn2010\\Model");
+            this.model = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Office\\Outlook\\AddIns\\OutlookCVAddIn2010\\Model");
 
             if (this.model.ValueCount == 0)
             {
